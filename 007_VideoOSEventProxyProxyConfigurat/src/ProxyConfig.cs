@@ -661,7 +661,6 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         {
             _inputEventsList.ToXml(ConfigRoot, _inputEventsTag);
             _outputEventsList.ToXml(ConfigRoot, _outputEventsTag);
-            _stateList.ToXml(ConfigRoot, _ruleStateListTag);
         }
 
         // Write the rules.
