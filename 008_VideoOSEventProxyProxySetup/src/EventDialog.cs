@@ -40,7 +40,7 @@ namespace VideoOS.EventProxy.ProxySetup
             set { _textTextBox.Text = value; }
         }
 
-        private ConfiguredEventList Events
+        private ConfiguredEventList EventList
         {
             get { return _isInput ? _config.InputEventsList : _config.OutputEventsList; }
         }
@@ -54,7 +54,7 @@ namespace VideoOS.EventProxy.ProxySetup
             if (result == DialogResult.OK)
             {
                 // An edited event is changed in place by FormToEvent; a new one is added only on OK.
-                Events.Add(_event);
+                EventList.Add(_event);
             }
         }
 
@@ -146,7 +146,7 @@ namespace VideoOS.EventProxy.ProxySetup
             }
 
             // Matching the dialog's own event is allowed, so an edit can keep its id.
-            ConfiguredEvent ev = Events.FindById(EventId);
+            ConfiguredEvent ev = EventList.FindById(EventId);
             if (ev != null && ev != _event)
             {
                 MessageBox.Show(this, Resources.DuplicateNameMessage, Text);
