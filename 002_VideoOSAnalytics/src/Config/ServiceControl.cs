@@ -42,6 +42,8 @@ namespace VideoOS.Analytics.Config
                 // never runs and Error is returned.
                 for (int i = 0; i < maxTime; i++)
                 {
+                    // Status is cached by the controller, so it is refreshed on every poll.
+                    sc.Refresh();
                     ServiceControllerStatus st = sc.Status;
 
                     if (st == ServiceControllerStatus.Stopped)
@@ -269,6 +271,10 @@ namespace VideoOS.Analytics.Config
                 catch (System.Exception)
                 {
                     bRet = false;
+                }
+                finally
+                {
+                    sc.Close();
                 }
             }
             catch (System.Exception)
