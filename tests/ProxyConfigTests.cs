@@ -72,7 +72,7 @@ namespace VideoOS.Tests
             Assert.Equal(config.InputEventsList.Select(e => e.DisplayText), reloaded.InputEventsList.Select(e => e.DisplayText));
             Assert.Equal(config.OutputEventsList.Select(e => e.DisplayText), reloaded.OutputEventsList.Select(e => e.DisplayText));
             Assert.Equal("Armed", Assert.Single(reloaded.StatesList).Id);
-            Assert.Equal(new[] { "cam1 & State.Armed", "cam1 & cam2" }, reloaded.RulesList.Select(r => r.RuleBody));
+            Assert.Equal(new[] { "cam1 & State.Armed", "cam1 AND cam2" }, reloaded.RulesList.Select(r => r.RuleBody));
             Assert.Equal(new[] { 5000, -1000 }, reloaded.RulesList.Select(r => r.TimeOut));
             Assert.Equal("localhost", reloaded.SenderHost);
             Assert.Equal(6000, reloaded.SenderPort);
@@ -82,6 +82,38 @@ namespace VideoOS.Tests
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(saved);
             Assert.Equal(1, doc.SelectNodes("/root/rulestates").Count);
+        }
+
+        [Fact]
+        public void AddRule_PutsTheRuleWhereFindAndSaveSeeIt()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "EventProxyConfig-" + System.Guid.NewGuid() + ".xml");
+            ProxyConfig config = Load(TestFiles.Data("EventProxyConfig.xml"));
+            Rule rule = new Rule();
+            rule.Id = "unarmed";
+            rule.OutputEvent = config.OutputEventsList.FindById("alarm");
+            rule.RuleBody = "cam2 & ! State.Armed";
+            config.RulesList.AddRule(rule);
+
+            Assert.Same(rule, config.RulesList.Find("unarmed"));
+            config.Save(path);
+            ProxyConfig reloaded = Load(path);
+            File.Delete(path);
+            Assert.Equal("cam2 & !State.Armed", reloaded.RulesList.Find("unarmed").RuleBody);
+        }
+
+        [Fact]
+        public void Save_LeavesTheFileAsItWasWhenTheConfigurationCannotBeWritten()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "EventProxyConfig-" + System.Guid.NewGuid() + ".xml");
+            File.Copy(TestFiles.Data("EventProxyConfig.xml"), path);
+            // Init is never run, so there is no rule list to write.
+            ProxyConfig config = new ProxyConfig(path);
+
+            Assert.Throws<System.InvalidOperationException>(() => config.Save(path));
+            string kept = File.ReadAllText(path);
+            File.Delete(path);
+            Assert.Equal(File.ReadAllText(TestFiles.Data("EventProxyConfig.xml")), kept);
         }
 
         [Fact]

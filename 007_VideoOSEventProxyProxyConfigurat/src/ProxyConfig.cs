@@ -831,9 +831,12 @@ namespace VideoOS.EventProxy.ProxyConfiguration
             // later loads and saves.
             _configFullPath = path;
             path = GetConfigPath();
-            // The return value is not needed, because ToXml rebuilds ConfigDocument in place and
-            // that document is what gets saved.
-            ToXml();
+            // ToXml rebuilds ConfigDocument in place and that document is what gets saved. When
+            // ToXml fails it returns "", and the file is left as it was.
+            if (ToXml().Length == 0)
+            {
+                throw new InvalidOperationException("The configuration could not be written; " + path + " was left unchanged.");
+            }
             ConfigDocument.Save(path);
         }
         #endregion

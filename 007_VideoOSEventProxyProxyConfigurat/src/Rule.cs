@@ -171,10 +171,9 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 				throw new ArgumentNullException("Rule.event");
 			}
 			ConfiguredEvent newOut = new ConfiguredEvent(eventNode);
-			// The output event is taken from the configured output list by id, not from the XML
-			// copy. OutputEventsList must be loaded before rules, or the lookup returns null and
-			// ToXml later fails on it.
-			_outputEvent = ProxyConfig.Instance.OutputEventsList.FindById(newOut.Id);
+			// The output event is taken from the configured output list by id. OutputEventsList must
+			// be loaded before rules; an id that is not in it keeps the copy from the rule's XML.
+			_outputEvent = ProxyConfig.Instance.OutputEventsList.FindById(newOut.Id) ?? newOut;
 		}
 
 		internal void ToXml(XmlNode parent)
@@ -201,9 +200,9 @@ namespace VideoOS.EventProxy.ProxyConfiguration
             _outputEvent.ToXml(element);
 
 			element = dom.CreateElement(_logicalExpresionTag);
-			// The body is written in symbolized form, and FromXml reads it back unchanged apart
-			// from collapsing spaces after "!".
-			element.InnerText = SymbolizedBody;
+			// The body is written as held, and FromXml reads it back unchanged apart from
+			// collapsing spaces after "!".
+			element.InnerText = _ruleBody;
 			node.AppendChild(element);
 
 		}
@@ -323,8 +322,8 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 	public class RuleList : List<Rule>
 	{
 		/// <summary>
-		/// This inner list is separate from the base list. AddRule fills only this one, while
-		/// FromXml, ToXml and Find use the base list.
+		/// This inner list is separate from the base list, which FromXml, AddRule, ToXml and Find
+		/// use.
 		/// </summary>
 		private List<Rule> _rulesList;
 
@@ -351,7 +350,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 		/// <param name="r"></param>
 		public void AddRule(Rule r)
 		{
-			_rulesList.Add(r);
+			Add(r);
 		}
 
 
