@@ -184,6 +184,7 @@ namespace VideoOS.EventProxy.ProxySetup
         protected override void OnLoad(EventArgs e)
         {
             OnLoad();
+            base.OnLoad(e);
         }
 
 

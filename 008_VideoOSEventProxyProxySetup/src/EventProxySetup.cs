@@ -475,9 +475,10 @@ namespace VideoOS.EventProxy.ProxySetup
                 using (ServiceController sc = new ServiceController(EventProxydefinitions.EventProxyServiceName))
                 {
                     // Stop returns without waiting, so this call is what makes a restart wait
-                    // until the service has stopped. It has no timeout and blocks until Stopped is
-                    // reached. It returns at once when the service is already stopped.
-                    sc.WaitForStatus(ServiceControllerStatus.Stopped);
+                    // until the service has stopped. It waits up to 20 seconds, as a failed stop
+                    // never reaches Stopped; the timeout is logged below and no start is made. It
+                    // returns at once when the service is already stopped.
+                    sc.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 20));
                     sc.Start();
                 }
             }

@@ -233,6 +233,7 @@ namespace VideoOS.EventProxy.ProxySetup
         protected override void OnLoad(EventArgs e)
         {
             OnLoad();
+            base.OnLoad(e);
         }
 
 

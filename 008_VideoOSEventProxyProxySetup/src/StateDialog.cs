@@ -293,6 +293,7 @@ namespace VideoOS.EventProxy.ProxySetup
         protected override void OnLoad(EventArgs e)
         {
             OnLoad();
+            base.OnLoad(e);
         }
 
 
