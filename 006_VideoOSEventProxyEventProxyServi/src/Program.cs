@@ -22,9 +22,10 @@ namespace VideoOS.EventProxy.EventProxyService
         /// Handler for stopping service when debugging (by pressing CTRL-BREAK/CTRL-C in console window).
         /// </summary>
         /// <param name="sender">Not used</param>
-        /// <param name="args">Not used</param>
+        /// <param name="args">Cancelled, so the process goes on to the end of Main</param>
         private static void ConsoleHandler(object sender, ConsoleCancelEventArgs args)
         {
+            args.Cancel = true;
             // The handler runs on a different thread than Main, and may fire more than once;
             // clearing _service makes later presses do nothing.
             if (_service != null)
