@@ -120,7 +120,7 @@ namespace VideoOS.Tests
         public void GetChangedStatesForEvent_ListsOnlyStatesWhoseValueTheEventChanges()
         {
             ProxyConfig config = Load(TestFiles.Data("EventProxyConfig.xml"));
-            RuleState armed = config.StatesList.FindBiId("Armed");
+            RuleState armed = config.StatesList.FindById("Armed");
 
             Assert.Same(armed, Assert.Single(config.GetChangedStatesForEvent("arm")));
             Assert.Empty(config.GetChangedStatesForEvent("disarm"));
@@ -138,9 +138,9 @@ namespace VideoOS.Tests
 
             Assert.Equal("cam2", config.GetEventForInput("12:00 Motion cam2 detected").Id);
             Assert.Null(config.GetEventForInput("Door opened"));
-            Assert.Equal("Armed", Assert.Single(config.GetStatesFroInput("System disarmed")).Id);
-            Assert.Empty(config.GetStatesFroInput("Motion cam1"));
-            Assert.Empty(config.GetStatesFroInput("Door opened"));
+            Assert.Equal("Armed", Assert.Single(config.GetStatesForInput("System disarmed")).Id);
+            Assert.Empty(config.GetStatesForInput("Motion cam1"));
+            Assert.Empty(config.GetStatesForInput("Door opened"));
         }
 
         [Fact]

@@ -287,7 +287,7 @@ namespace VideoOS.EventProxy.EventFilter
 				// Operands are resolved as GetRuleInputEvents and GetRuleStates resolve them.
 				IRuleElement element;
 				if (RuleState.IsStatePrefixed(token))
-					element = _config.StatesList.FindBiId(RuleState.RemoveNamePrefix(token));
+					element = _config.StatesList.FindById(RuleState.RemoveNamePrefix(token));
 				else
 					element = _rule.InputEvents.FindById(token);
 				return element != null && element.IsSet;

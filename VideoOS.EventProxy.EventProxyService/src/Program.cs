@@ -88,11 +88,11 @@ namespace VideoOS.EventProxy.EventProxyService
             // Only an exact, case-insensitive "/debug" or "-debug" selects stand-alone mode;
             // "debug", "--debug" or no arguments return false, e.g. { "/DEBUG" } gives true.
             bool debug = false;
-            string d = "debug";
-            string D = "/" + d;             // /debug
-            string A = "-" + d;             // -debug
+            string debugWord = "debug";
+            string slashDebug = "/" + debugWord;    // /debug
+            string dashDebug = "-" + debugWord;     // -debug
             foreach (string arg in args)
-                if (String.Compare(arg, D, true) == 0 || String.Compare(arg, A, true) == 0)
+                if (String.Compare(arg, slashDebug, true) == 0 || String.Compare(arg, dashDebug, true) == 0)
                 {   // Found one of the arguments
                     debug = true;
                     break;

@@ -16,7 +16,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         private const string _senderTag = "sender";
         private const string _protocoltypeTag = "protocoltype";
         private const string _hostTag = "host";
-        private const string _porttag = "port";
+        private const string _portTag = "port";
         private const string _loggingTag = "logging";
         private const string _inputEventLoggingTag = "inputeventlog";
         private const string _outputEventLoggingTag = "outputeventlog";
@@ -307,8 +307,8 @@ namespace VideoOS.EventProxy.ProxyConfiguration
             if (String.IsNullOrEmpty(_configFullPath))
             {
                 // determine where assembly is
-                System.Reflection.Assembly ass = System.Reflection.Assembly.GetExecutingAssembly();
-                string path = ass.Location;
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+                string path = assembly.Location;
                 // extract folder from path
                 path = System.IO.Path.GetDirectoryName(path);
 
@@ -351,7 +351,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <param name="first"></param>
         /// <param name="second"></param>
         /// <returns></returns>
-        private XmlNode GetValuetNode(string first, string second)
+        private XmlNode GetValueNode(string first, string second)
         {
             // The XPath is relative to the root, for example "receiver/port".
             return ConfigRoot.SelectSingleNode(first + "/" + second);
@@ -402,7 +402,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private bool GetInputEventLogging(string which)
         {
-            XmlNode node = GetValuetNode(which, _inputEventLoggingTag);
+            XmlNode node = GetValueNode(which, _inputEventLoggingTag);
             if (node == null)
             {
                 return false;
@@ -419,7 +419,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private bool GetOutputEventLogging(string which)
         {
-            XmlNode node = GetValuetNode(which, _outputEventLoggingTag);
+            XmlNode node = GetValueNode(which, _outputEventLoggingTag);
             if (node == null)
             {
                 return false;
@@ -434,7 +434,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private bool GetRuleEngineLogging(string which)
         {
-            XmlNode node = GetValuetNode(which, _ruleEngineLoggingTag);
+            XmlNode node = GetValueNode(which, _ruleEngineLoggingTag);
             if (node == null)
             {
                 return false;
@@ -449,7 +449,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private bool GetStateLogging(string which)
         {
-            XmlNode node = GetValuetNode(which, _stateLoggingTag);
+            XmlNode node = GetValueNode(which, _stateLoggingTag);
             if (node == null)
             {
                 return false;
@@ -507,7 +507,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         private ProxyProtocolType GetProtocolType(string which)
         {
             ProxyProtocolType pt;
-            XmlNode node = GetValuetNode(which, _protocoltypeTag);
+            XmlNode node = GetValueNode(which, _protocoltypeTag);
             if (node == null)
             {
                 throw new ArgumentNullException(which + "." + _protocoltypeTag);
@@ -538,7 +538,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         private string GetHost(string which, bool mandatory)
         {
             string val;
-            XmlNode node = GetValuetNode(which, _hostTag);
+            XmlNode node = GetValueNode(which, _hostTag);
             if (node == null)
             {
                 if (mandatory)
@@ -570,10 +570,10 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         private int GetPort(string which)
         {
             int port;
-            XmlNode node = GetValuetNode(which, _porttag);
+            XmlNode node = GetValueNode(which, _portTag);
             if (node == null)
             {
-                throw new ArgumentNullException(which + "." + _porttag);
+                throw new ArgumentNullException(which + "." + _portTag);
             }
             string val = node.InnerText;
             // Non-numeric text throws FormatException, and values outside the Int32 range throw
@@ -589,7 +589,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <param name="port"></param>
         private void SetPort(string which, int port)
         {
-            EnsureNode(EnsureNode(which), _porttag, port.ToString());
+            EnsureNode(EnsureNode(which), _portTag, port.ToString());
         }
 
         #endregion
@@ -670,7 +670,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         }
 
         // Write the states list.
-        private void WritetStateList()
+        private void WriteStateList()
         {
             _stateList.ToXml(ConfigRoot, _ruleStateListTag);
         }
@@ -763,7 +763,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// </summary>
         /// <param name="input">input string from system</param>
         /// <returns>list of states, empty if no match</returns>
-        public RuleStateList GetStatesFroInput(string input)
+        public RuleStateList GetStatesForInput(string input)
         {
             RuleStateList result;
 
@@ -806,7 +806,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
                 ConfigRoot.RemoveAll();
 
                 WriteEventLists();
-                WritetStateList();
+                WriteStateList();
                 WriteRuleList();
                 WriteCommProperties();
                 // InnerXml includes the XML declaration of the document.

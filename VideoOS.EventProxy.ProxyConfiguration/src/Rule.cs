@@ -20,8 +20,8 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 		internal const string _timeoutTag = "timeout";
 		internal const string _retriggerTag = "retrigger";
 		internal const string _outputEventTag = "outputevent";
-		internal const string _inputeventsTag = "inputevents";
-        internal const string _logicalExpresionTag = "logical_expression";
+		internal const string _inputEventsTag = "inputevents";
+        internal const string _logicalExpressionTag = "logical_expression";
 
         internal const string _textTag = "text";
         internal const string _eventTag = "event";
@@ -142,7 +142,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 
 			ReadOutputEvent(ruleNode);
 
-            node = ruleNode.SelectSingleNode(_logicalExpresionTag);
+            node = ruleNode.SelectSingleNode(_logicalExpressionTag);
             if (node == null)
             {
                 throw new ArgumentNullException("Rule.logical_expression");
@@ -199,7 +199,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 
             _outputEvent.ToXml(element);
 
-			element = dom.CreateElement(_logicalExpresionTag);
+			element = dom.CreateElement(_logicalExpressionTag);
 			// The body is written as held, and FromXml reads it back unchanged apart from
 			// collapsing spaces after "!".
 			element.InnerText = _ruleBody;
@@ -263,7 +263,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 				if (RuleState.IsStatePrefixed(str))
 				{
 					string unPrefixed = RuleState.RemoveNamePrefix(str);
-					RuleState nameMatch = ProxyConfig.Instance.StatesList.FindBiId(unPrefixed);
+					RuleState nameMatch = ProxyConfig.Instance.StatesList.FindById(unPrefixed);
 					if (nameMatch != null)
 					{
 						reState.Add(nameMatch);

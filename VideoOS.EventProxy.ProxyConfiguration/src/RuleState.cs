@@ -292,7 +292,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// </summary>
         /// <param name="id">Id of rule state</param>
         /// <returns></returns>
-        public RuleState FindBiId(string id)
+        public RuleState FindById(string id)
         {
             // This returns the first state whose Id matches exactly, using a case-sensitive
             // ordinal comparison. If no state matches, or the list is empty, it returns null.

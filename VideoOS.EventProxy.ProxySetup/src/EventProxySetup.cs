@@ -846,7 +846,7 @@ namespace VideoOS.EventProxy.ProxySetup
             string id = state.Id;
             foreach (Rule r in _config.RulesList)
             {
-                if (r.StatesList.FindBiId(id) != null)
+                if (r.StatesList.FindById(id) != null)
                 {
                     bfMayDelete = false;
                     break;

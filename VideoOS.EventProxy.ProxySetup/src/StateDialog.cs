@@ -211,7 +211,7 @@ namespace VideoOS.EventProxy.ProxySetup
                 return false;
             }
 
-            RuleState state = _config.StatesList.FindBiId(StateName);
+            RuleState state = _config.StatesList.FindById(StateName);
             // Matching the dialog's own state is allowed, so an edit can keep its name. When
             // creating, _state is null here, so any match counts as a duplicate.
             if (state != null && state != _state)

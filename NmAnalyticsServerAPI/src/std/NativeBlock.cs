@@ -15,7 +15,7 @@ namespace std {
         /// </summary>
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
         public unsafe static void AssignFrom(NativeBlock* target, NativeBlock* source) {
-            Module1.hz(target, source);
+            Module1.AssignBlock(target, source);
         }
         
         /// <summary>
@@ -23,7 +23,7 @@ namespace std {
         /// </summary>
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
         public unsafe static void Release(NativeBlock* target) {
-            Module1.ia(target);
+            Module1.ReleaseBlock(target);
         }
     }
 }
