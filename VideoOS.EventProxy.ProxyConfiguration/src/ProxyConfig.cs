@@ -506,7 +506,6 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private ProxyProtocolType GetProtocolType(string which)
         {
-            ProxyProtocolType pt;
             XmlNode node = GetValueNode(which, _protocoltypeTag);
             if (node == null)
             {
@@ -515,8 +514,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
             string val = node.InnerText;
             // Matching ignores case. An unknown name throws ArgumentException, and a missing
             // element throws ArgumentNullException named like "receiver.protocoltype".
-            pt = (ProxyProtocolType)Enum.Parse(typeof(ProxyProtocolType), val, true);
-            return pt;
+            return (ProxyProtocolType)Enum.Parse(typeof(ProxyProtocolType), val, true);
         }
 
         /// <summary>
@@ -537,7 +535,6 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private string GetHost(string which, bool mandatory)
         {
-            string val;
             XmlNode node = GetValueNode(which, _hostTag);
             if (node == null)
             {
@@ -547,8 +544,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
                 }
                 return "";
             }
-            val = node.InnerText;
-            return val;
+            return node.InnerText;
         }
 
         /// <summary>
@@ -569,7 +565,6 @@ namespace VideoOS.EventProxy.ProxyConfiguration
         /// <returns></returns>
         private int GetPort(string which)
         {
-            int port;
             XmlNode node = GetValueNode(which, _portTag);
             if (node == null)
             {
@@ -578,8 +573,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
             string val = node.InnerText;
             // Non-numeric text throws FormatException, and values outside the Int32 range throw
             // OverflowException.
-            port = Int32.Parse(val);
-            return port;
+            return Int32.Parse(val);
         }
 
         /// <summary>

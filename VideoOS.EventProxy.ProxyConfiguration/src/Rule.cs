@@ -222,8 +222,7 @@ namespace VideoOS.EventProxy.ProxyConfiguration
 					result.Add(entry);
 				}
 			}
-			re = result.ToArray();
-			return re;
+			return result.ToArray();
 		}
 		/// <summary>
 		/// Scan the rule body for any InputEvents which occur in the body and have an ID matching the ID of an InputEvent in the configuration.

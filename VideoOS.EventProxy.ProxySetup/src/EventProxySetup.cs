@@ -172,8 +172,7 @@ namespace VideoOS.EventProxy.ProxySetup
                 ListViewItem.ListViewSubItem si = new ListViewItem.ListViewSubItem();
                 // Negative timeouts mean infinite and are kept as they are. Other values are
                 // milliseconds shown as seconds, so 5000 shows as 5.
-                double d = (r.TimeOut < 0 ? r.TimeOut : Convert.ToDouble(r.TimeOut / 1000));
-                int to = (int)d;
+                int to = r.TimeOut < 0 ? r.TimeOut : r.TimeOut / 1000;
                 // This text must equal the one tested in SaveSettingsToConfig, or saving cannot
                 // map an infinite rule back to -1.
                 si.Text = to >= 0 ? to.ToString() : Resources.InfiniteText;
@@ -694,8 +693,7 @@ namespace VideoOS.EventProxy.ProxySetup
                 r.RuleBody = SymbolizeExpression(li.SubItems[4].Text);
                 // Input events and states are derived from the rule body, so RuleBody must be set
                 // before these calls.
-                RuleInputEventList rieList = r.GetRuleInputEvents();
-                r.InputEvents = rieList;
+                r.InputEvents = r.GetRuleInputEvents();
                 r.StatesList.Clear();
                 r.StatesList.AddRange(r.GetRuleStates());
                 _config.RulesList.Add(r);

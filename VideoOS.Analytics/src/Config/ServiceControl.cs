@@ -181,16 +181,12 @@ namespace VideoOS.Analytics.Config
         /// <returns>True if service was stopped and started</returns>
         public static bool RestartService(string serviceName)
         {
-            bool bRet = true;
-
             // The stop result is not checked; the return value reflects only whether the start
             // ended in Running.
             StopService(serviceName);
             ServiceStatus retVal = StartService(serviceName);
 
-            bRet = (retVal == ServiceStatus.Running);
-
-            return bRet;
+            return retVal == ServiceStatus.Running;
         }
 
         /// <summary>
@@ -262,9 +258,9 @@ namespace VideoOS.Analytics.Config
                     }
                     else
                     {
-                        // Seconds to ticks at 10,000,000 per second, so 30 becomes 300,000,000.
-                        // The long cast is needed because int overflows above 214 seconds.
-                        System.TimeSpan t = new System.TimeSpan((long)timeOut * 10000000);
+                        // Seconds to ticks, so 30 becomes 300,000,000. TicksPerSecond is a long, so
+                        // the product does not overflow as an int would above 214 seconds.
+                        System.TimeSpan t = new System.TimeSpan(timeOut * System.TimeSpan.TicksPerSecond);
                         sc.WaitForStatus(whatToWaitFor, t);
                     }
                 }

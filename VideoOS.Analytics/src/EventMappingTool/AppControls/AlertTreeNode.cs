@@ -12,9 +12,9 @@ namespace VideoOS.Analytics.EventMappingTool.AppControls
     {
         int _normalImage;
         /// <summary>
-        /// -1 equals AlertTreeView.TVI_NOIMAGE, meaning no separate expanded image is set up.
+        /// AlertTreeView.TVI_NOIMAGE means no separate expanded image is set up.
         /// </summary>
-        int _expandedImage = -1;
+        int _expandedImage = AlertTreeView.TVI_NOIMAGE;
         CommonPanel _contents;
 
         public int NormalImage
@@ -59,7 +59,7 @@ namespace VideoOS.Analytics.EventMappingTool.AppControls
         {
             _contents = null;
             _normalImage = 0;
-            _expandedImage = -1;
+            _expandedImage = AlertTreeView.TVI_NOIMAGE;
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace VideoOS.Analytics.EventMappingTool.AppControls
             // the root. A parent that is not an AlertTreeNode makes the cast throw.
             if (node == null)
             {
-                return (ServerNode)node;
+                return null;
             }
             else if (node is ServerNode)
             {
